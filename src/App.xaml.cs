@@ -131,6 +131,15 @@ namespace SeltaVik
             }
         }
 
+        /// <summary>
+        /// Opens the main page for the selected owner: the split view on an xlarge screen, else
+        /// the tabs.
+        /// </summary>
+        internal static void ShowMainPage()
+        {
+            Current.MainPage = SemanticDeviceSize() == Constants.DeviceSize.xlarge ? (Page)new MasterDetailsMainPage() : new TabbedMainPage();
+        }
+
         internal static void Logout()
         {
             User = null;

@@ -6,4 +6,8 @@ namespace SeltaVik
     /// Handler shape for menu selection; the sender is whatever raised the event.
     /// </summary>
     public delegate void NavigationItemSelectedEventHandler(object sender, NavigationItemSelectedEventArgs e);
+
+    public class NavigationItemSelectedEventArgs : System.EventArgs
+    {
+    }
 }

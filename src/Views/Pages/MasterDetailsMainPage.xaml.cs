@@ -1,6 +1,6 @@
 /*
  * The main menu page. Picking a menu item puts a new page of that item's type, wrapped in the
- * navigation page, into the detail area and closes the menu pane.
+ * navigation page, into the detail area and closes the menu pane unless it is split view.
  */
 namespace SeltaVik.Views.Pages {
     using Xamarin.Forms;
@@ -20,7 +20,10 @@ namespace SeltaVik.Views.Pages {
                 // A fresh page is built on every selection through its parameterless constructor,
                 // and the cast requires TargetType to be a Page.
                 Detail = new CalveTorNavigationPage((Page)System.Activator.CreateInstance(item.TargetType));
-                IsPresented = false;
+                // In split view the menu pane stays, and Forms throws on closing it.
+                if (((IFlyoutPageController)this).CanChangeIsPresented) {
+                    IsPresented = false;
+                }
             }
         }
     }

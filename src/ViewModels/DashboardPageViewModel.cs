@@ -10,9 +10,12 @@ namespace SeltaVik.ViewModels {
 	/// </summary>
 	public class DashboardPageViewModel : SeltaVikBaseViewModel {
 
-		private List<Event> _events = new List<Event>();
+		private List<Event> _events;
 		private UsersLastLocation _location;
 
+		/// <summary>
+		/// Null until the first load, so neither the list nor its empty text shows before then.
+		/// </summary>
 		public List<Event> Events {
 			get { return _events; }
 			set { SetProperty(ref _events, value); }

@@ -2,9 +2,7 @@
 // phone sends, answers alerts by printing them, and shows the visible page as text. Commands are
 // those a user gives by touch: tap, type, time, back, menu, offline/online, sleep/resume.
 using SeltaVik.Modules;
-using SeltaVik.Views.Controls;
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;

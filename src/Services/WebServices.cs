@@ -133,9 +133,9 @@ namespace SeltaVik.Services
                 jObjResponse = JObject.Parse(rawResponse);
                 if (!String.IsNullOrEmpty(rootNode))
                 {
-                    // The cast throws when the node is an array or a value, and the catch below
-                    // turns that into an error object.
-                    jObjResponse = (JObject)JObject.Parse(rawResponse).SelectToken(rootNode);
+                    // A missing node, or a cast of a node that is an array or a value, throws, and
+                    // the catch below turns that into an error object.
+                    jObjResponse = (JObject)JObject.Parse(rawResponse).SelectToken(rootNode, errorWhenNoMatch: true);
                 }
             }
             catch (Exception ex)

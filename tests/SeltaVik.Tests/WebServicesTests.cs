@@ -81,5 +81,8 @@ public class WebServicesTests : IDisposable
 
         answers.Enqueue((200, "{\"data\": {\"items\": [\"a\", \"b\"]}}"));
         Assert.Equal(new[] { "a", "b" }, await new WebServices().RequestAsyncJSON<List<string>>(uri, "data.items"));
+
+        answers.Enqueue((200, "{\"data\": {}}"));
+        Assert.True((bool)(await new WebServices().RequestAsyncJSON(uri, "data.owner"))["Error"]);
     }
 }

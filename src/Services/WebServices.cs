@@ -233,6 +233,7 @@ namespace SeltaVik.Services
                 if ((int)httpResponse.StatusCode == 409 && !retry)
                 {
                     // Passing retry true limits a 409 conflict to one retry.
+                    httpResponse.Dispose();
                     return await GetRawData(uri, retry: true);
                 }
 

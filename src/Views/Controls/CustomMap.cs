@@ -138,7 +138,8 @@ namespace SeltaVik.Views.Controls {
             // repeated calls never run two loops at once.
             if (_cts == null || _cts.IsCancellationRequested) {
                 _cts = new CancellationTokenSource();
-                Task.Run(() => KludgeFixIfMapRegionNearZeroAsync(location, _cts.Token));
+                var token = _cts.Token;
+                Task.Run(() => KludgeFixIfMapRegionNearZeroAsync(location, token));
             }
         }
 

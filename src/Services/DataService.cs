@@ -48,9 +48,8 @@ namespace SeltaVik.Services
                 // is.
                 String result = await request.Content.ReadAsStringAsync();
                 Languages languages = JsonConvert.DeserializeObject<Languages>(result);
-                // Throws a NullReferenceException when the body deserializes to null, such as an
-                // empty body.
-                return languages.Configuration;
+                // A body that deserializes to null, such as an empty body, gives null.
+                return languages?.Configuration;
             }
         }
 
@@ -63,7 +62,7 @@ namespace SeltaVik.Services
                 var request = await client.GetAsync(Url + "Configuration/Specialties");
                 String result = await request.Content.ReadAsStringAsync();
                 Specialties specialties = JsonConvert.DeserializeObject<Specialties>(result);
-                return specialties.Configuration;
+                return specialties?.Configuration;
 
             }
         }
@@ -148,7 +147,7 @@ namespace SeltaVik.Services
                 var response = await client.PostAsync(Url + "LocateProviders/LocateProvidersByZipCode", content);
                 String result = await response.Content.ReadAsStringAsync();
                 ProviderResults providers = JsonConvert.DeserializeObject<ProviderResults>(result);
-                return providers.MatchingProviders;
+                return providers?.MatchingProviders;
 
             }
         }
@@ -166,7 +165,7 @@ namespace SeltaVik.Services
                 var response = await client.PostAsync(Url + "LocateProviders/LocateProviders", content);
                 String result = await response.Content.ReadAsStringAsync();
                 ProviderResults providers = JsonConvert.DeserializeObject<ProviderResults>(result);
-                return providers.MatchingProviders;
+                return providers?.MatchingProviders;
             }
 		}
 		/// <summary>
@@ -204,7 +203,7 @@ namespace SeltaVik.Services
                 var response = await client.GetAsync(Url + "LocateProviders/StateSpecificPlans?input=" + stateCode);
                 String result = await response.Content.ReadAsStringAsync();
                 SeltaVikPlans plans = JsonConvert.DeserializeObject<SeltaVikPlans>(result);
-                return plans.Plans;
+                return plans?.Plans;
             }
         }
         /// <summary>
@@ -242,7 +241,7 @@ namespace SeltaVik.Services
                 using(var stream = await response.Content.ReadAsStreamAsync()){
                     var reader = new StreamReader(stream).ReadToEnd();
                     Zip states = JsonConvert.DeserializeObject<Zip>(reader);
-                    return states.ZipCode;
+                    return states?.ZipCode;
                 }
             }
         }

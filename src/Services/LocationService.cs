@@ -40,11 +40,13 @@ namespace SeltaVik.Services {
             string location = "";
             try {
                 var geocoder = new Geocoder();
-                // The token is never passed to the geocoder, so this five-second limit does not
-                // cut the lookup short.
+                // The geocoder takes no token, so the lookup is raced against the token: past five
+                // seconds the cancel caught below ends the wait.
                 ctx.CancelAfter(5000);
                 Position pos = new Position(position.Latitude, position.Longitude);
-                var possibleAddresses = await geocoder.GetAddressesForPositionAsync(pos);
+                var lookup = geocoder.GetAddressesForPositionAsync(pos);
+                await await Task.WhenAny(lookup, Task.Delay(Timeout.Infinite, ctx.Token));
+                var possibleAddresses = await lookup;
                 if (possibleAddresses.Any()) {
                     location = possibleAddresses.First();
                 }

@@ -189,27 +189,23 @@ namespace SeltaVik.Services
                     // PostData has at least one property; otherwise the request is a GET.
                     if (IsDelete)
                     {
-                        var response = await client.DeleteAsync(uri);
-                        httpResponse = response;
+                        httpResponse = await client.DeleteAsync(uri);
                     }
                     else if (PostData != null && PostData.Count > 0)
                     {
                         var content = new StringContent(PostData.ToString(), Encoding.UTF8, "application/json");
                         if (IsPut)
                         {
-                            var response = await client.PutAsync(uri, content);
-                            httpResponse = response;
+                            httpResponse = await client.PutAsync(uri, content);
                         }
                         else
                         {
-                            var response = await client.PostAsync(uri, content);
-                            httpResponse = response;
+                            httpResponse = await client.PostAsync(uri, content);
                         }
                     }
                     else //Client.GetAsync
                     {
-                        var response = await client.GetAsync(uri);
-                        httpResponse = response;
+                        httpResponse = await client.GetAsync(uri);
                     }
                     // The body is read before the status is checked, so a failed response's body
                     // is read and then dropped.
@@ -230,7 +226,7 @@ namespace SeltaVik.Services
             if (!httpResponse.IsSuccessStatusCode)
             {
                 // retry once on a conflict response
-                if ((int)httpResponse.StatusCode == 409 && !retry)
+                if (httpResponse.StatusCode == HttpStatusCode.Conflict && !retry)
                 {
                     // Passing retry true limits a 409 conflict to one retry.
                     httpResponse.Dispose();

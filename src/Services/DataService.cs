@@ -43,10 +43,10 @@ namespace SeltaVik.Services
         public async Task<List<Language>> GetLanguages() {
             // Each call makes and disposes its own HttpClient.
             using(var client = new HttpClient()) {               
-                var request = await client.GetAsync(Url + "Configuration/Languages");
+                var response = await client.GetAsync(Url + "Configuration/Languages");
                 // The status code is not checked, so an error body goes to the JSON parser as it
                 // is.
-                String result = await request.Content.ReadAsStringAsync();
+                String result = await response.Content.ReadAsStringAsync();
                 Languages languages = JsonConvert.DeserializeObject<Languages>(result);
                 // A body that deserializes to null, such as an empty body, gives null.
                 return languages?.Configuration;
@@ -59,8 +59,8 @@ namespace SeltaVik.Services
         /// <returns>The specialties.</returns>
         public async Task<List<Specialty>> GetSpecialties() {
             using(var client = new HttpClient()) {               
-                var request = await client.GetAsync(Url + "Configuration/Specialties");
-                String result = await request.Content.ReadAsStringAsync();
+                var response = await client.GetAsync(Url + "Configuration/Specialties");
+                String result = await response.Content.ReadAsStringAsync();
                 Specialties specialties = JsonConvert.DeserializeObject<Specialties>(result);
                 return specialties?.Configuration;
 
@@ -239,9 +239,9 @@ namespace SeltaVik.Services
                 // Reads the body as a stream and disposes it, unlike the string reads in the other
                 // calls.
                 using(var stream = await response.Content.ReadAsStreamAsync()){
-                    var reader = new StreamReader(stream).ReadToEnd();
-                    Zip states = JsonConvert.DeserializeObject<Zip>(reader);
-                    return states?.ZipCode;
+                    var text = new StreamReader(stream).ReadToEnd();
+                    Zip zip = JsonConvert.DeserializeObject<Zip>(text);
+                    return zip?.ZipCode;
                 }
             }
         }

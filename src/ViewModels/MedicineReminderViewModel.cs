@@ -95,7 +95,7 @@ namespace SeltaVik.ViewModels {
 			set {
 				SetProperty(ref _editMode, value);
 				if (_editMode) {
-                    EditButtonColor = Color.Green;
+                    EditButtonColor = _confirmColor;
 					EditButtonText = "Confirm";
 					DeleteButtonText = "Cancel";
                 } else {

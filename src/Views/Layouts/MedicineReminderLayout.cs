@@ -109,7 +109,7 @@ namespace SeltaVik.Views.Layouts {
                 if (medicineReminderViewModel.DeleteMode) {
                     medicineReminderViewModel.DeleteMode = false;
                 } else if (medicineReminderViewModel.EditMode) {
-                    ((MedicineReminderViewModel)BindingContext).EditMode = false;
+                    medicineReminderViewModel.EditMode = false;
                 } else {
                     medicineReminderViewModel.DeleteMode = true;
                 }

@@ -43,8 +43,8 @@ namespace SeltaVik.Services
 			// Escaped colons make the custom TimeSpan format emit literal separators, e.g.
 			// 8h05m00s becomes "08:05:00". "hh" is the hours component only, so whole days are
 			// dropped.
-			String afterSplit = reminder.dailyTimeEntry.ToString("hh\\:mm\\:ss");
-			ws.PostData.Add("DailyTimeEntry", afterSplit);
+			String dailyTime = reminder.dailyTimeEntry.ToString("hh\\:mm\\:ss");
+			ws.PostData.Add("DailyTimeEntry", dailyTime);
 
 			var uri = new Uri(url);
 			return await ws.RequestAsyncJSON<List<string>>(uri);
@@ -57,11 +57,11 @@ namespace SeltaVik.Services
 		{
 			var url = $"{App.API_URL}" + $"/medicineManagement/";
 
-			var ws = new WebServices { };
+			var ws = new WebServices();
 			ws.PostData.Add("OwnerUserId", ownerUserId);
 			ws.PostData.Add("LastUpdatedByUserId", App.User.UserId);
-			String afterSplit = reminder.dailyTimeEntry.ToString("hh\\:mm\\:ss");
-			ws.PostData.Add("DailyTimeEntry", afterSplit);
+			String dailyTime = reminder.dailyTimeEntry.ToString("hh\\:mm\\:ss");
+			ws.PostData.Add("DailyTimeEntry", dailyTime);
 
 			var uri = new Uri(url);
 			return await ws.RequestAsyncJSON<List<string>>(uri);

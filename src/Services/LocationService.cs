@@ -43,8 +43,7 @@ namespace SeltaVik.Services {
                 // The geocoder takes no token, so the lookup is raced against the token: past five
                 // seconds the cancel caught below ends the wait.
                 ctx.CancelAfter(5000);
-                Position pos = new Position(position.Latitude, position.Longitude);
-                var lookup = geocoder.GetAddressesForPositionAsync(pos);
+                var lookup = geocoder.GetAddressesForPositionAsync(position);
                 await await Task.WhenAny(lookup, Task.Delay(Timeout.Infinite, ctx.Token));
                 var possibleAddresses = await lookup;
                 if (possibleAddresses.Any()) {
@@ -64,9 +63,9 @@ namespace SeltaVik.Services {
 		/// <param name="deviceID">Device ID owned by user.</param>
 		/// <returns>User's last known location <see cref="UsersLastLocation"/></returns>
 		public static async Task<UsersLastLocation> GetUsersLastKnownLocationAsync(string deviceID) {
-			var lastKnowerUrl = endpoint + "/" + deviceID + "/location";
+			var lastKnownUrl = endpoint + "/" + deviceID + "/location";
 			WebServices service = new WebServices();
-			var uri = new Uri(lastKnowerUrl);
+			var uri = new Uri(lastKnownUrl);
 			var results = await service.RequestAsyncJSON<List<Models.GeoLocation>>(uri);
 			if (results == null || results.Count == 0) {
 				return null;

@@ -14,9 +14,6 @@ namespace SeltaVik.ViewModels {
 
         public OwnerSelectionPageViewModel(ObservableCollection<DisplayUser> owners)
         {
-            OwnerList = new ObservableCollection<DisplayUser>();
-            // Replaces the collection made on the line above, so changes the caller makes to the
-            // passed list show here.
             OwnerList = owners;
         }
 	}
